@@ -71,13 +71,13 @@ namespace Fsdk
             {
                 if (obj != null)
                 {
-                    var item = this is SuccessfulValue ? 1 : 0;
+                    var thisTag = this is SuccessfulValue ? 1 : 0;
                     int otherTag = obj is SuccessfulValue ? 1 : 0;
-                    if (item != otherTag)
+                    if (thisTag != otherTag)
                     {
                         // When the cases differ, FailureResult (tag 0) sorts before
                         // SuccessfulValue (tag 1), and the result is always -1 or 1.
-                        return item - otherTag;
+                        return thisTag - otherTag;
                     }
 
                     if (this is FailureResult failureResult2)
@@ -124,11 +124,11 @@ namespace Fsdk
             {
                 if (!(x is null))
                 {
-                    var item = this is SuccessfulValue ? 1 : 0;
+                    var thisTag = this is SuccessfulValue ? 1 : 0;
                     int otherTag = x is SuccessfulValue ? 1 : 0;
-                    if (item != otherTag)
+                    if (thisTag != otherTag)
                     {
-                        return item - otherTag;
+                        return thisTag - otherTag;
                     }
 
                     if (this is FailureResult failureResult2)
@@ -224,9 +224,9 @@ namespace Fsdk
         {
             if (this == null) return obj == null;
             if (obj == null) return false;
-            var item = this is SuccessfulValue ? 1 : 0;
-            int obj2 = obj is SuccessfulValue ? 1 : 0;
-            if (item != obj2)
+            var thisTag = this is SuccessfulValue ? 1 : 0;
+            int otherTag = obj is SuccessfulValue ? 1 : 0;
+            if (thisTag != otherTag)
             {
                 return false;
             }
