@@ -84,21 +84,19 @@ namespace Fsdk
                     {
                         // This cast cannot fail, because the tags were found equal above.
                         var failureResult3 = (FailureResult) obj;
-                        var comp2 = LanguagePrimitives.GenericComparer;
                         var item2 = failureResult2.item;
                         var item3 = failureResult3.item;
                         // Failures are compared by their exceptions through the F# generic
                         // comparison. The Err type must support it, or the comparison throws at
                         // run time.
-                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Err>(comp2, item2, item3);
+                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Err>(LanguagePrimitives.GenericComparer, item2, item3);
                     }
 
                     var successfulValue2 = (SuccessfulValue) this;
                     var successfulValue3 = (SuccessfulValue) obj;
-                    var comp3 = LanguagePrimitives.GenericComparer;
                     var value2 = successfulValue2.item;
                     var value3 = successfulValue3.item;
-                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Val>(comp3, value2, value3);
+                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Val>(LanguagePrimitives.GenericComparer, value2, value3);
                 }
 
                 // Any case sorts after null.
@@ -135,18 +133,16 @@ namespace Fsdk
                     {
                         // This cast cannot fail, because the tags were found equal above.
                         var failureResult3 = (FailureResult) x;
-                        var comp2 = comp;
                         var item2 = failureResult2.item;
                         var item3 = failureResult3.item;
-                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Err>(comp2, item2, item3);
+                        return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Err>(comp, item2, item3);
                     }
 
                     var successfulValue2 = (SuccessfulValue) this;
                     var successfulValue3 = (SuccessfulValue) x;
-                    var comp3 = comp;
                     var value2 = successfulValue2.item;
                     var value3 = successfulValue3.item;
-                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Val>(comp3, value2, value3);
+                    return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Val>(comp, value2, value3);
                 }
 
                 return 1;
@@ -163,25 +159,19 @@ namespace Fsdk
                 if (this is FailureResult failureResult)
                 {
                     hashVal = 0;
-                    var x = -1640531527;
-                    var x2 = comp;
-                    var x3 = failureResult.item;
                     // hashVal starts at 0 here, so the shift term adds nothing and the hash is
                     // -1640531527 plus the item hash. The sum wraps on overflow instead of
                     // throwing, because C# is unchecked by default.
-                    hashVal = x + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Err>(x2, x3) + ((hashVal << 6) + (hashVal >> 2)));
+                    hashVal = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Err>(comp, failureResult.item) + ((hashVal << 6) + (hashVal >> 2)));
                     return hashVal;
                 }
 
                 var successfulValue = (SuccessfulValue) this;
                 hashVal = 1;
-                var x4 = -1640531527;
-                var x5 = comp;
-                var x6 = successfulValue.item;
                 // hashVal starts at 1, so the shift term is (1 << 6) + (1 >> 2) = 64. A success
                 // therefore hashes 64 higher than a failure whose item hash is the same, which
                 // keeps the two cases apart.
-                hashVal = x4 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Val>(x5, x6) + ((hashVal << 6) + (hashVal >> 2)));
+                hashVal = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Val>(comp, successfulValue.item) + ((hashVal << 6) + (hashVal >> 2)));
                 return hashVal;
             }
         }
@@ -206,18 +196,16 @@ namespace Fsdk
             if (this is FailureResult failureResult2)
             {
                 var failureResult3 = (FailureResult) sum;
-                var comp2 = comp;
                 var item = failureResult2.item;
                 var item2 = failureResult3.item;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Err>(comp2, item, item2);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Err>(comp, item, item2);
             }
 
             var successfulValue2 = (SuccessfulValue) this;
             var successfulValue3 = (SuccessfulValue) sum;
-            var comp3 = comp;
             var value = successfulValue2.item;
             var value2 = successfulValue3.item;
-            return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Val>(comp3, value, value2);
+            return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Val>(comp, value, value2);
         }
 
         public bool Equals(Either<Val, Err> obj)
