@@ -6,8 +6,7 @@ namespace App.Text
         internal static int Position;
         static Delimiters()
         {
-            var c = new[] { "\t" };
-            Separators = c;
+            Separators = new[] { "\t" };
             // Reading this field makes Fsdk.Misc run its static initialization first.
             var b = Fsdk.Misc.SqlReadOnlyGroupName;
         }
